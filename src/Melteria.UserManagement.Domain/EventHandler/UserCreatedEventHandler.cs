@@ -7,6 +7,8 @@ using Volo.Abp.Domain.Entities.Events.Distributed;
 using Volo.Abp.MultiTenancy;
 using Volo.Abp.Domain.Repositories;
 using Volo.Abp.ObjectMapping;
+using PlatformUserEto = Melteria.UserManagement.UserStorage.LocalUserEto;
+using UserStorageEntity = Melteria.UserManagement.UserStorage.LocalUserEntity;
 
 namespace Melteria.UserManagement.EventHandler;
 

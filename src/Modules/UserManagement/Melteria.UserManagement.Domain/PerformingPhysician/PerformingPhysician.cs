@@ -14,6 +14,7 @@ public class PerformingPhysicianEntity : FullAuditedEntity<Guid>, IMultiTenant, 
     public Guid? TenantId { get; set; }
     public bool IsActive { get; set; }
     public string Code { get; set; }
+    public string HashedId { get; set; }
     public string PerformingPhysicianName { get; set; }
     public string SecondaryLanguageName { get; set; }
     public string Speciality { get; set; }

@@ -16,6 +16,7 @@ public class ReferringPhysicianEntity : FullAuditedEntity<Guid>, IMultiTenant, M
     public Guid? TenantId { get; set; }
     public bool IsActive { get; set; }
     public string Code { get; set; }
+    public string HashedId { get; set; }
     public string ReferringPhysicianName { get; set; }
     public string SecondaryLanguageName { get; set; }
     public CommissionType CommissionTypeId { get; set; }

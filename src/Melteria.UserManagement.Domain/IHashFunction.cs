@@ -1,0 +1,9 @@
+using System;
+using System.Linq.Expressions;
+
+namespace Melteria.UserManagement;
+
+public interface IHashFunction
+{
+    Expression<Func<string, string>> GetHashExpression();
+}

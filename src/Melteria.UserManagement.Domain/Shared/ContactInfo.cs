@@ -1,0 +1,7 @@
+namespace Melteria;
+
+public enum ContactInfo
+{
+    Phone,
+    Email
+}

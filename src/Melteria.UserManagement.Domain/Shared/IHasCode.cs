@@ -1,0 +1,6 @@
+namespace Melteria;
+
+public interface IHasCode
+{
+    string Code { get; set; }
+}

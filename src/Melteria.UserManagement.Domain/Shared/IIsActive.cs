@@ -1,0 +1,6 @@
+namespace Melteria;
+
+public interface IIsActive
+{
+    bool IsActive { get; set; }
+}
