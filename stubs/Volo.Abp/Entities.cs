@@ -1,5 +1,4 @@
 // Stand-in for the ABP Framework (Volo.Abp), which no registry here serves: only what the module calls.
-using Volo.Abp.Auditing;
 
 namespace Volo.Abp.Domain.Entities
 {
@@ -20,7 +19,7 @@ namespace Volo.Abp.Domain.Entities
 
 namespace Volo.Abp.Domain.Entities.Auditing
 {
-    public abstract class FullAuditedEntity<TKey> : Entity<TKey>, IHasCreationTime
+    public abstract class FullAuditedEntity<TKey> : Entity<TKey>
     {
         public virtual DateTime CreationTime { get; set; }
 
