@@ -50,6 +50,20 @@ public class PhysicianEntityTests
     }
 
     [Fact]
+    public void Entities_made_from_an_id_alone_take_contact_info_and_search_cluster_entries()
+    {
+        var referring = new ReferringPhysicianEntity(Guid.NewGuid())
+            .AddContactInfo(Guid.NewGuid(), ContactInfo.Phone, "555-0100").AddSearchClusterEntry(Guid.NewGuid(), "first");
+        var performing = new PerformingPhysicianEntity(Guid.NewGuid())
+            .AddContactInfo(Guid.NewGuid(), ContactInfo.Phone, "555-0100").AddSearchClusterEntry(Guid.NewGuid(), "first");
+
+        Assert.Equal("555-0100", Assert.Single(referring.ReferringPhysicianContactInfo).Value);
+        Assert.Equal("first", Assert.Single(referring.ReferringPhysicianSearchCluster).Value);
+        Assert.Equal("555-0100", Assert.Single(performing.PerformingPhysicianContactInfo).Value);
+        Assert.Equal("first", Assert.Single(performing.PerformingPhysicianSearchCluster).Value);
+    }
+
+    [Fact]
     public void AddModalityGroups_and_AddServices_replace_the_lists()
     {
         var performing = Performing("secret");

@@ -37,7 +37,8 @@ public class PerformingPhysicianEntity : FullAuditedEntity<Guid>, IMultiTenant, 
     
     public PerformingPhysicianEntity(Guid id) : base(id)
     {
-
+        PerformingPhysicianSearchCluster = new Collection<PerformingPhysicianSearchClusterEntity>();
+        PerformingPhysicianContactInfo = new Collection<PerformingPhysicianContactInfoEntity>();
     }
 
     public PerformingPhysicianEntity(Guid id, string performingPhysicianName, string secondaryLanguageName,

@@ -47,6 +47,8 @@ public class ReferringPhysicianEntity : FullAuditedEntity<Guid>, IMultiTenant, M
 
     public ReferringPhysicianEntity(Guid id) : base(id)
     {
+        ReferringPhysicianSearchCluster = new Collection<ReferringPhysicianSearchClusterEntity>();
+        ReferringPhysicianContactInfo = new Collection<ReferringPhysicianContactInfoEntity>();
     }
 
     public ReferringPhysicianEntity(Guid id, string referringPhysicianName, string secondaryLanguageName,
