@@ -7,21 +7,19 @@ using Volo.Abp.Domain.Entities.Events.Distributed;
 using Volo.Abp.MultiTenancy;
 using Volo.Abp.Domain.Repositories;
 using Volo.Abp.ObjectMapping;
-using PlatformUserEto = Melteria.UserManagement.UserStorage.LocalUserEto;
-using UserStorageEntity = Melteria.UserManagement.UserStorage.LocalUserEntity;
 
 namespace Melteria.UserManagement.EventHandler;
 
 public class UserCreatedEventHandler
-    : IDistributedEventHandler<EntityUpdatedEto<PlatformUserEto>>,
-    IDistributedEventHandler<EntityCreatedEto<PlatformUserEto>>,
+    : IDistributedEventHandler<EntityUpdatedEto<LocalUserEto>>,
+    IDistributedEventHandler<EntityCreatedEto<LocalUserEto>>,
     ITransientDependency
 {
-    private readonly IRepository<UserStorageEntity, Guid> UserStorageRepository;
+    private readonly IRepository<LocalUserEntity, Guid> UserStorageRepository;
     private readonly IObjectMapper ObjectMapper;
     private readonly ICurrentTenant CurrentTenant;
     public UserCreatedEventHandler
-    (IRepository<UserStorageEntity, Guid> userStorageRepository,
+    (IRepository<LocalUserEntity, Guid> userStorageRepository,
         IObjectMapper objectMapper, ICurrentTenant currentTenant)
     {
         UserStorageRepository = userStorageRepository;
@@ -30,30 +28,30 @@ public class UserCreatedEventHandler
     }
 
     [UnitOfWork]
-    public virtual async Task HandleEventAsync(EntityUpdatedEto<PlatformUserEto> eventData)
+    public virtual async Task HandleEventAsync(EntityUpdatedEto<LocalUserEto> eventData)
     {
         using (CurrentTenant.Change(eventData.Entity.TenantId))
         {
             if (await UserStorageRepository.AnyAsync(x => x.Id == eventData.Entity.Id))
             {
-                await UserStorageRepository.UpdateAsync(ObjectMapper.Map<PlatformUserEto, UserStorageEntity>(eventData.Entity));
+                await UserStorageRepository.UpdateAsync(ObjectMapper.Map<LocalUserEto, LocalUserEntity>(eventData.Entity));
                 return;
             }
-            await UserStorageRepository.InsertAsync(ObjectMapper.Map<PlatformUserEto, UserStorageEntity>(eventData.Entity));
+            await UserStorageRepository.InsertAsync(ObjectMapper.Map<LocalUserEto, LocalUserEntity>(eventData.Entity));
         }
     }
 
     [UnitOfWork]
-    public virtual async Task HandleEventAsync(EntityCreatedEto<PlatformUserEto> eventData)
+    public virtual async Task HandleEventAsync(EntityCreatedEto<LocalUserEto> eventData)
     {
         using (CurrentTenant.Change(eventData.Entity.TenantId))
         {
             if (await UserStorageRepository.AnyAsync(x => x.Id == eventData.Entity.Id))
             {
-                await UserStorageRepository.UpdateAsync(ObjectMapper.Map<PlatformUserEto, UserStorageEntity>(eventData.Entity));
+                await UserStorageRepository.UpdateAsync(ObjectMapper.Map<LocalUserEto, LocalUserEntity>(eventData.Entity));
                 return;
             }
-            await UserStorageRepository.InsertAsync(ObjectMapper.Map<PlatformUserEto, UserStorageEntity>(eventData.Entity));
+            await UserStorageRepository.InsertAsync(ObjectMapper.Map<LocalUserEto, LocalUserEntity>(eventData.Entity));
         }
 
     }
