@@ -15,7 +15,7 @@ namespace Melteria.UserManagement.EventHandler
 
         protected override Task<LocalUserEntity> MapToEntityAsync(LocalUserEto eto)
         {
-            return Task.FromResult<LocalUserEntity>(new LocalUserEntity(eto.Id)
+            return Task.FromResult(new LocalUserEntity(eto.Id)
             {
                 Email = eto.Email,
                 Name = eto.Name,
